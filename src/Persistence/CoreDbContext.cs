@@ -12,7 +12,7 @@ namespace Core.Persistence;
 /// <summary>
 /// Core altyapısının PostgreSQL 'auth', 'reporting', 'hr', 'mail', 'cfg' ve 'files' şemalarındaki tablolarını map'ler.
 /// </summary>
-public class CoreDbContext : DbContext
+public partial class CoreDbContext : DbContext
 {
     /// <summary>
     /// Opsiyonel: verilirse sorgu metrik interceptor'ı UseInterceptors ile iliştirilir.
@@ -35,7 +35,7 @@ public class CoreDbContext : DbContext
     {
         if (_queryMetricsInterceptor is not null)
         {
-            optionsBuilder.UseInterceptors(_queryMetricsInterceptor);
+            optionsBuilder.AddInterceptors(_queryMetricsInterceptor);
         }
     }
 

@@ -1,0 +1,78 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.Extensions.DependencyInjection;
+using Core.Persistence.Migrations;
+
+namespace Core.Persistence.Tests;
+
+public class MigrationTests
+{
+    [Fact]
+    public void MigrateAppliesEveryMigrationInOrderWithSeededRolesAndPermissions()
+    {
+        var database = new TestDatabase();
+        using (var context = database.NewContext())
+        {
+            context.Database.Migrate();
+            Assert.Equal(context.Database.GetMigrations(), context.Database.GetAppliedMigrations());
+            Assert.Equal(
+                [
+                    "20260407190507_InitialMinimalCoreSchema",
+                    "20260622205537_20260622_CompleteCorePersistenceSchema",
+                    "20260705030506_AddUserPreferences",
+                    "20260724161927_AddContextScopedAuthorization",
+                    "20260724190130_AddExternalIdentityPermissionMappings",
+                ],
+                context.Database.GetAppliedMigrations().Take(5));
+        }
+
+        using (var context = database.NewContext())
+        {
+            var grants = (from link in context.RolePermissions
+                          join role in context.Roles on link.RoleUid equals role.RoleUid
+                          join permission in context.Permissions on link.PermissionUid equals permission.PermissionUid
+                          select new { role.RoleCode, permission.PermissionCode })
+                .ToList()
+                .ToLookup(grant => grant.RoleCode, grant => grant.PermissionCode);
+
+            Assert.Equal(["portal.developer.access", "portal.settings.manage", "portal.users.manage"], grants["portal.admin"].Order());
+            Assert.Equal(["portal.developer.access"], grants["portal.developer"]);
+
+            var before = (context.Roles.Count(), context.Permissions.Count(), context.RolePermissions.Count());
+            context.Database.Migrate();
+            Assert.Equal(before, (context.Roles.Count(), context.Permissions.Count(), context.RolePermissions.Count()));
+            Assert.Empty(context.Database.GetPendingMigrations());
+        }
+    }
+
+    [Fact]
+    public void SchemaUpToAddUserPreferencesMatchesItsSnapshot()
+    {
+        var database = new TestDatabase();
+        using var context = database.NewContext();
+        context.GetService<IMigrator>().Migrate("20260705030506_AddUserPreferences");
+
+        var expected = new AddUserPreferences().TargetModel!.GetEntityTypes()
+            .SelectMany(entity => entity.GetProperties().Select(property =>
+                $"{entity.GetSchema()}.{entity.GetTableName()}.{property.GetColumnName()}"))
+            .Order()
+            .ToList();
+
+        using var connection = database.OpenConnection();
+        var actual = new List<string>();
+        using (var reader = new Npgsql.NpgsqlCommand(
+            """
+            SELECT table_schema || '.' || table_name || '.' || column_name FROM information_schema.columns
+            WHERE table_schema NOT IN ('pg_catalog', 'information_schema') AND table_name <> '__EFMigrationsHistory'
+            """, connection).ExecuteReader())
+        {
+            while (reader.Read())
+            {
+                actual.Add(reader.GetString(0));
+            }
+        }
+
+        Assert.Equal(expected, actual.Order());
+    }
+}
