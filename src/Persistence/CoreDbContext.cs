@@ -1,5 +1,9 @@
+using Core.Persistence.Entities;
+using Core.Persistence.Entities.ApiGateway;
 using Core.Persistence.Entities.Authorization;
+using Core.Persistence.Entities.Config;
 using Core.Persistence.Entities.Configuration;
+using Core.Persistence.Entities.Features;
 using Core.Persistence.Entities.Files;
 using Core.Persistence.Entities.Hr;
 using Core.Persistence.Entities.Mail;
@@ -37,6 +41,8 @@ public partial class CoreDbContext : DbContext
         {
             optionsBuilder.AddInterceptors(_queryMetricsInterceptor);
         }
+
+        optionsBuilder.UseSnakeCaseNamingConvention();
     }
 
     public DbSet<CoreRoleEntity> Roles { get; set; } = null!;
@@ -44,6 +50,26 @@ public partial class CoreDbContext : DbContext
     public DbSet<CorePermissionEntity> Permissions { get; set; } = null!;
 
     public DbSet<CoreRolePermissionEntity> RolePermissions { get; set; } = null!;
+
+    public DbSet<CoreGrantEntity> Grants { get; set; } = null!;
+
+    public DbSet<CoreExternalIdentityPermissionMappingEntity> ExternalIdentityPermissionMappings { get; set; } = null!;
+
+    public DbSet<CoreConfigurationEntryEntity> ConfigurationEntries { get; set; } = null!;
+
+    public DbSet<CoreSecretEntryEntity> SecretEntries { get; set; } = null!;
+
+    public DbSet<ApiKeyEntity> ApiKeys { get; set; } = null!;
+
+    public DbSet<ScopedApiKeyRuleEntity> ScopedApiKeyRules { get; set; } = null!;
+
+    public DbSet<FeatureFlagEntity> FeatureFlags { get; set; } = null!;
+
+    public DbSet<FeatureFlagOverrideEntity> FeatureFlagOverrides { get; set; } = null!;
+
+    public DbSet<ExperimentEntity> Experiments { get; set; } = null!;
+
+    public DbSet<FeatureExposureEntity> FeatureExposures { get; set; } = null!;
 
     // Files — raporlandırma için atfedilen dosyalar + anlık görüntü metadata'sı (bkz. Doc/file-linking-plan.md)
     public DbSet<FileEntity> Files { get; set; } = null!;
@@ -136,6 +162,111 @@ public partial class CoreDbContext : DbContext
                 .HasForeignKey(e => e.PermissionUid)
                 .OnDelete(DeleteBehavior.Cascade)
                 .HasConstraintName("f_k_role_permissions_permissions_permission_temp_id");
+        });
+
+        modelBuilder.Entity<TenantEntity>(entity =>
+        {
+            entity.ToTable("tenants", "tenancy");
+
+            entity.HasKey(e => e.TenantId);
+        });
+
+        modelBuilder.Entity<IdentityUserEntity>(entity =>
+        {
+            entity.ToTable("users", "identity");
+
+            entity.HasKey(e => e.UserUid);
+        });
+
+        modelBuilder.Entity<CoreGrantEntity>(entity =>
+        {
+            entity.ToTable("grants", "auth");
+
+            entity.HasKey(e => e.GrantUid);
+            entity.Property(e => e.GrantUid).HasDefaultValueSql("uuidv7()");
+            entity.Property(e => e.AttributesJson).HasColumnType("jsonb");
+
+            entity.HasOne(e => e.Role)
+                .WithMany()
+                .HasForeignKey(e => e.RoleUid)
+                .OnDelete(DeleteBehavior.Cascade)
+                .HasConstraintName("f_k_grants__roles_role_temp_id");
+
+            entity.HasOne(e => e.Tenant)
+                .WithMany()
+                .HasForeignKey(e => e.TenantUid)
+                .OnDelete(DeleteBehavior.SetNull)
+                .HasConstraintName("f_k_grants__tenants_tenant_temp_id");
+
+            entity.HasOne(e => e.IdentityUser)
+                .WithMany()
+                .HasForeignKey(e => e.UserUid)
+                .OnDelete(DeleteBehavior.Cascade)
+                .HasConstraintName("f_k_grants__identity_users_identity_user_temp_id");
+        });
+
+        modelBuilder.Entity<CoreExternalIdentityPermissionMappingEntity>(MapAuthentificationPermissionRoleData);
+
+        modelBuilder.Entity<CoreConfigurationEntryEntity>(MapConfigTableData);
+
+        modelBuilder.Entity<CoreSecretEntryEntity>(entity =>
+        {
+            entity.ToTable("secret_entries", "config");
+
+            entity.HasKey(e => e.SecretUid);
+        });
+
+        modelBuilder.Entity<ApiKeyEntity>(entity =>
+        {
+            entity.ToTable("api_keys", "apigateway");
+
+            entity.HasKey(e => e.ApiKeyUid);
+        });
+
+        modelBuilder.Entity<ScopedApiKeyRuleEntity>(entity =>
+        {
+            entity.ToTable("scoped_api_key_rules", "apigateway");
+
+            entity.HasKey(e => e.ScopeUid);
+
+            entity.HasOne(e => e.ApiKey)
+                .WithMany()
+                .HasForeignKey(e => e.ApiKeyUid)
+                .OnDelete(DeleteBehavior.Cascade)
+                .HasConstraintName("f_k_scoped_api_key_rules_api_keys_api_key_temp_id");
+        });
+
+        modelBuilder.Entity<FeatureFlagEntity>(entity =>
+        {
+            entity.ToTable("feature_flags", "features");
+
+            entity.HasKey(e => e.FlagUid);
+            entity.Property(e => e.DefaultValueJson).HasColumnType("jsonb");
+        });
+
+        modelBuilder.Entity<FeatureFlagOverrideEntity>(entity =>
+        {
+            entity.ToTable("feature_flag_overrides", "features");
+
+            entity.HasKey(e => e.OverrideUid);
+            entity.Property(e => e.ValueJson).HasColumnType("jsonb");
+        });
+
+        modelBuilder.Entity<ExperimentEntity>(entity =>
+        {
+            entity.ToTable("experiments", "features");
+
+            entity.HasKey(e => e.ExperimentUid);
+            entity.Property(e => e.VariantsJson).HasColumnType("jsonb");
+            entity.Property(e => e.TargetingRulesJson).HasColumnType("jsonb");
+        });
+
+        modelBuilder.Entity<FeatureExposureEntity>(entity =>
+        {
+            entity.ToTable("feature_exposures", "features");
+
+            entity.HasKey(e => e.ExposureUid);
+            entity.Property(e => e.MetadataJson).HasColumnType("jsonb");
         });
 
         // 'auth' şemasındaki users/user_roles merkezi <see cref="AuthDbContext"/> tarafından map'leniyor.
@@ -284,6 +415,9 @@ public partial class CoreDbContext : DbContext
             entity.ToTable("report_definitions", "reporting");
 
             entity.HasKey(e => e.ReportUid);
+            entity.Property(e => e.ParametersJson).HasColumnType("jsonb");
+            entity.Property(e => e.QueryDefinitionJson).HasColumnType("jsonb");
+            entity.Property(e => e.ScheduleJson).HasColumnType("jsonb");
             entity.Property(e => e.OrderFormat).HasColumnName("order_format");
             entity.Property(e => e.DefaultParametersTemplateJson).HasColumnType("jsonb");
         });
