@@ -59,12 +59,6 @@ public partial class _20260622_CompleteCorePersistenceSchema : Migration
             END $EF$;
             DO $EF$
             BEGIN
-                IF NOT EXISTS(SELECT 1 FROM pg_namespace WHERE nspname = 'identity') THEN
-                    CREATE SCHEMA identity;
-                END IF;
-            END $EF$;
-            DO $EF$
-            BEGIN
                 IF NOT EXISTS(SELECT 1 FROM pg_namespace WHERE nspname = 'jobs') THEN
                     CREATE SCHEMA jobs;
                 END IF;
