@@ -23,7 +23,6 @@ public partial class AddContextMappedTables : Migration
             ALTER TABLE files.files DROP COLUMN checksum_sha256;
             ALTER TABLE files.files DROP COLUMN created_at_utc;
             ALTER TABLE files.files DROP COLUMN metadata_json;
-            ALTER TABLE files.files DROP COLUMN original_filename;
             ALTER TABLE files.files DROP COLUMN product_area;
             ALTER TABLE files.files DROP COLUMN storage_provider;
             ALTER TABLE files.files DROP COLUMN tenant_uid;
@@ -46,13 +45,14 @@ public partial class AddContextMappedTables : Migration
                 END IF;
             END $EF$;
             ALTER TABLE files.files RENAME COLUMN size_bytes TO file_size;
+            ALTER TABLE files.files RENAME COLUMN original_filename TO file_name;
             ALTER TABLE reporting.report_definitions ADD default_parameters_template_json jsonb;
             ALTER TABLE reporting.report_definitions ADD order_format text;
             ALTER TABLE files.files ALTER COLUMN storage_path TYPE text;
             ALTER TABLE files.files ALTER COLUMN content_type TYPE text;
+            ALTER TABLE files.files ALTER COLUMN file_name TYPE text;
             ALTER TABLE files.files ADD company_temp_id integer NOT NULL DEFAULT 0;
             ALTER TABLE files.files ADD file_kind smallint NOT NULL DEFAULT 0;
-            ALTER TABLE files.files ADD file_name text NOT NULL DEFAULT '';
             CREATE TABLE cfg.cfg_app_profile_menus (
                 app_profile_menu_uid uuid NOT NULL,
                 app_profile_uid uuid NOT NULL,
@@ -202,14 +202,14 @@ public partial class AddContextMappedTables : Migration
             ALTER TABLE reporting.report_definitions DROP COLUMN order_format;
             ALTER TABLE files.files DROP COLUMN company_temp_id;
             ALTER TABLE files.files DROP COLUMN file_kind;
-            ALTER TABLE files.files DROP COLUMN file_name;
             ALTER TABLE files.files RENAME COLUMN file_size TO size_bytes;
+            ALTER TABLE files.files RENAME COLUMN file_name TO original_filename;
             ALTER TABLE files.files ALTER COLUMN storage_path TYPE character varying(2000);
             ALTER TABLE files.files ALTER COLUMN content_type TYPE character varying(200);
+            ALTER TABLE files.files ALTER COLUMN original_filename TYPE character varying(500);
             ALTER TABLE files.files ADD checksum_sha256 character varying(64);
             ALTER TABLE files.files ADD created_at_utc timestamp with time zone NOT NULL DEFAULT TIMESTAMPTZ '-infinity';
             ALTER TABLE files.files ADD metadata_json jsonb;
-            ALTER TABLE files.files ADD original_filename character varying(500) NOT NULL DEFAULT '';
             ALTER TABLE files.files ADD product_area character varying(100);
             ALTER TABLE files.files ADD storage_provider character varying(50) NOT NULL DEFAULT '';
             ALTER TABLE files.files ADD tenant_uid uuid;
