@@ -47,6 +47,30 @@ public class MigrationTests
     }
 
     [Fact]
+    public void UpgradeKeepsStoredFileNamesAndRollbackReachesAnEmptyDatabase()
+    {
+        var database = new TestDatabase();
+        using var context = database.NewContext();
+        var migrator = context.GetService<IMigrator>();
+        migrator.Migrate("20260724190130_AddExternalIdentityPermissionMappings");
+        using (var connection = database.OpenConnection())
+        {
+            new Npgsql.NpgsqlCommand(
+                """
+                INSERT INTO files.files (file_uid, content_type, created_at_utc, original_filename, size_bytes, storage_path, storage_provider)
+                VALUES (gen_random_uuid(), 'application/pdf', now(), 'contract.pdf', 1024, 'files/contract.pdf', 'disk')
+                """, connection).ExecuteNonQuery();
+        }
+
+        context.Database.Migrate();
+        var file = context.Files.Single();
+        Assert.Equal(("contract.pdf", 1024L), (file.FileName, file.FileSize));
+
+        migrator.Migrate("0");
+        Assert.Empty(context.Database.GetAppliedMigrations());
+    }
+
+    [Fact]
     public void SchemaUpToAddUserPreferencesMatchesItsSnapshot()
     {
         var database = new TestDatabase();

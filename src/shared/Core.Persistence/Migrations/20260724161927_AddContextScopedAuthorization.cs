@@ -105,5 +105,24 @@ public partial class AddContextScopedAuthorization : Migration
     /// <inheritdoc />
     protected override void Down(MigrationBuilder migrationBuilder)
     {
+        migrationBuilder.Sql(
+            """
+            DROP TABLE IF EXISTS auth.role_permissions;
+            DROP TABLE IF EXISTS auth.permissions;
+
+            DROP INDEX IF EXISTS identity."IX_sessions_user_uid_revoked_at_utc_expires_at_utc";
+            DROP INDEX IF EXISTS auth."IX_grants_user_uid_role_uid_tenant_uid_product_code_applicatio~";
+            CREATE INDEX IF NOT EXISTS "IX_grants_user_uid_role_uid_tenant_uid"
+                ON auth.grants (user_uid, role_uid, tenant_uid);
+
+            ALTER TABLE auth.grants
+                DROP COLUMN IF EXISTS product_code,
+                DROP COLUMN IF EXISTS application_id;
+
+            ALTER TABLE identity.sessions
+                DROP COLUMN IF EXISTS application_id,
+                DROP COLUMN IF EXISTS revoked_at_utc,
+                DROP COLUMN IF EXISTS authorization_updated_at_utc;
+            """);
     }
 }
