@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Core.Persistence.Entities;
 using Core.Persistence.Entities.Authorization;
 using Core.Persistence.Entities.Config;
@@ -7,7 +8,7 @@ namespace Core.Persistence
 {
     public partial class CoreDbContext : DbContext
     {
-        private void MapAuthentificationPermissionRoleData(Microsoft.EntityFrameworkCore.Metadata.Builders.EntityTypeBuilder<CoreExternalIdentityPermissionMappingEntity> entity)
+        private void MapExternalIdentityPermissionMappings(EntityTypeBuilder<CoreExternalIdentityPermissionMappingEntity> entity)
         {
             entity.ToTable("external_identity_permission_mappings", "auth");
             entity.HasKey(mapping => mapping.MappingUid);
@@ -35,11 +36,11 @@ namespace Core.Persistence
                 mapping.ExternalValue,
                 mapping.PermissionUid
             }).IsUnique();
-            entity.HasOne(mapping => mapping.Tenant).WithMany().HasForeignKey(mapping => mapping.TenantUid).OnDelete(Microsoft.EntityFrameworkCore.DeleteBehavior.Cascade).HasConstraintName("fk_external_identity_permission_mappings_tenants");
-            entity.HasOne(mapping => mapping.Permission).WithMany().HasForeignKey(mapping => mapping.PermissionUid).OnDelete(Microsoft.EntityFrameworkCore.DeleteBehavior.Cascade).HasConstraintName("fk_external_identity_permission_mappings_permissions");
+            entity.HasOne(mapping => mapping.Tenant).WithMany().HasForeignKey(mapping => mapping.TenantUid).OnDelete(DeleteBehavior.Cascade).HasConstraintName("fk_external_identity_permission_mappings_tenants");
+            entity.HasOne(mapping => mapping.Permission).WithMany().HasForeignKey(mapping => mapping.PermissionUid).OnDelete(DeleteBehavior.Cascade).HasConstraintName("fk_external_identity_permission_mappings_permissions");
         }
         // Configuration table entities
-        private void MapConfigTableData(Microsoft.EntityFrameworkCore.Metadata.Builders.EntityTypeBuilder<CoreConfigurationEntryEntity> entity)
+        private void MapConfigurationEntries(EntityTypeBuilder<CoreConfigurationEntryEntity> entity)
         {
             entity.ToTable("configuration_entries", "config");
             entity.HasKey(e => e.ConfigUid);

@@ -205,9 +205,9 @@ public partial class CoreDbContext : DbContext
                 .HasConstraintName("f_k_grants__identity_users_identity_user_temp_id");
         });
 
-        modelBuilder.Entity<CoreExternalIdentityPermissionMappingEntity>(MapAuthentificationPermissionRoleData);
+        modelBuilder.Entity<CoreExternalIdentityPermissionMappingEntity>(MapExternalIdentityPermissionMappings);
 
-        modelBuilder.Entity<CoreConfigurationEntryEntity>(MapConfigTableData);
+        modelBuilder.Entity<CoreConfigurationEntryEntity>(MapConfigurationEntries);
 
         modelBuilder.Entity<CoreSecretEntryEntity>(entity =>
         {
