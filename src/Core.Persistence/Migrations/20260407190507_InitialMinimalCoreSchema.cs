@@ -10,10 +10,6 @@ namespace Core.Persistence.Migrations
     [Migration("20260407190507_InitialMinimalCoreSchema")]
     public partial class InitialMinimalCoreSchema : Migration
     {
-        public InitialMinimalCoreSchema()
-        {
-        }
-
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {

@@ -1,11 +1,12 @@
 #nullable disable
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Core.Persistence.Migrations;
 
 /// <inheritdoc />
-[Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(CoreDbContext))]
-[Microsoft.EntityFrameworkCore.Migrations.Migration("20260724161927_AddContextScopedAuthorization")]
+[DbContext(typeof(CoreDbContext))]
+[Migration("20260724161927_AddContextScopedAuthorization")]
 public partial class AddContextScopedAuthorization : Migration
 {
     /// <inheritdoc />
