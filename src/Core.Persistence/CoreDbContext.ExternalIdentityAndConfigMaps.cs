@@ -35,7 +35,7 @@ namespace Core.Persistence
                 mapping.ExternalClaimType,
                 mapping.ExternalValue,
                 mapping.PermissionUid
-            }).IsUnique();
+            }).IsUnique().AreNullsDistinct(false);
             entity.HasOne(mapping => mapping.Tenant).WithMany().HasForeignKey(mapping => mapping.TenantUid).OnDelete(DeleteBehavior.Cascade).HasConstraintName("fk_external_identity_permission_mappings_tenants");
             entity.HasOne(mapping => mapping.Permission).WithMany().HasForeignKey(mapping => mapping.PermissionUid).OnDelete(DeleteBehavior.Cascade).HasConstraintName("fk_external_identity_permission_mappings_permissions");
         }

@@ -98,9 +98,9 @@ public class CoreDbContextTests(MigratedDatabase database) : IClassFixture<Migra
         var tenant = NewTenant();
         var permission = NewPermission();
         Save(tenant, permission);
-        CoreExternalIdentityPermissionMappingEntity NewMapping() => new()
+        CoreExternalIdentityPermissionMappingEntity NewMapping(string? applicationId = "portal-web") => new()
         {
-            TenantUid = tenant.TenantId, PermissionUid = permission.PermissionUid, ProductCode = "portal", ApplicationId = "portal-web",
+            TenantUid = tenant.TenantId, PermissionUid = permission.PermissionUid, ProductCode = "portal", ApplicationId = applicationId,
             Provider = "entra", ExternalClaimType = "email", ExternalValue = "ada@example.com", EffectiveFromUtc = Now,
             CreatedAtUtc = Now, CreatedByUserUid = Guid.NewGuid(),
         };
@@ -115,6 +115,8 @@ public class CoreDbContextTests(MigratedDatabase database) : IClassFixture<Migra
         }
 
         Assert.Throws<DbUpdateException>(() => Save(NewMapping()));
+        Save(NewMapping(applicationId: null));
+        Assert.Throws<DbUpdateException>(() => Save(NewMapping(applicationId: null)));
     }
 
     [Fact]

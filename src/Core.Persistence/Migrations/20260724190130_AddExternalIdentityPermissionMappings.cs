@@ -36,7 +36,7 @@ namespace Core.Persistence.Migrations
                     CONSTRAINT fk_external_identity_permission_mappings_tenants FOREIGN KEY (tenant_uid) REFERENCES tenancy.tenants (tenant_id) ON DELETE CASCADE
                 );
                 CREATE INDEX ix_external_identity_permission_mappings_permission_uid ON auth.external_identity_permission_mappings (permission_uid);
-                CREATE UNIQUE INDEX ix_external_identity_permission_mappings_tenant_uid_product_co ON auth.external_identity_permission_mappings (tenant_uid, product_code, application_id, provider, external_claim_type, external_value, permission_uid);
+                CREATE UNIQUE INDEX ix_external_identity_permission_mappings_tenant_uid_product_co ON auth.external_identity_permission_mappings (tenant_uid, product_code, application_id, provider, external_claim_type, external_value, permission_uid) NULLS NOT DISTINCT;
                 """);
         }
 
