@@ -163,7 +163,7 @@ public class CoreDbContextTests(MigratedDatabase database) : IClassFixture<Migra
     }
 
     [Fact]
-    public void ReportDefinitionInstanceAndQueryLogReadBack()
+    public void ReportDefinitionInstanceAndQueryLogReadBackAndAGlobalDefinitionKeyIsRefusedTwice()
     {
         var definition = new ReportDefinitionEntity
         {
@@ -184,6 +184,10 @@ public class CoreDbContextTests(MigratedDatabase database) : IClassFixture<Migra
             (read.ParametersJson, read.QueryDefinitionJson, read.ScheduleJson, read.DefaultParametersTemplateJson, read.OrderFormat));
         Assert.Equal("done", context.ReportInstances.Single(i => i.ReportUid == definition.ReportUid).Status);
         Assert.Equal(3, context.ReportQueryLogs.Single(l => l.ReportUid == definition.ReportUid).RecordCount);
+
+        ReportDefinitionEntity NewGlobalDefinition() => new() { ReportUid = Guid.NewGuid(), Key = definition.Key, Title = "Sales", CreatedAtUtc = Now, UpdatedAtUtc = Now };
+        Save(NewGlobalDefinition());
+        Assert.Throws<DbUpdateException>(() => Save(NewGlobalDefinition()));
     }
 
     [Fact]

@@ -47,6 +47,30 @@ public class MigrationTests
     }
 
     [Fact]
+    public void GlobalRowsWithoutTenantOrProductAreaAreRefusedTwice()
+    {
+        using var connection = new MigratedDatabase().OpenConnection();
+        foreach (var insert in new[]
+        {
+            "INSERT INTO localization.localization_resources (resource_uid, created_at_utc, key, language_code, updated_at_utc, value) VALUES (gen_random_uuid(), now(), 'greeting', 'en', now(), 'Hello')",
+            "INSERT INTO localization.tenant_localization_overrides (override_uid, created_at_utc, key, language_code, updated_at_utc, value) VALUES (gen_random_uuid(), now(), 'greeting', 'en', now(), 'Hi')",
+            "INSERT INTO versioning.tenant_version_pins (pin_uid, pinned_at_utc, tenant_uid, version_key) VALUES (gen_random_uuid(), now(), '00000000-0000-7000-8000-000000000001', 'v1')",
+            "INSERT INTO terminology.canonical_terms (canonical_term_uid, canonical_key, created_at_utc, default_plural_label, default_singular_label) VALUES (gen_random_uuid(), 'customer', now(), 'Customers', 'Customer')",
+            "INSERT INTO terminology.tenant_terminology (terminology_uid, canonical_key, created_at_utc, plural_label, singular_label, updated_at_utc) VALUES (gen_random_uuid(), 'customer', now(), 'Clients', 'Client', now())",
+            "INSERT INTO messaging.message_templates (template_uid, created_at_utc, key, name) VALUES (gen_random_uuid(), now(), 'welcome', 'Welcome')",
+            "INSERT INTO notifications.notification_categories (category_uid, category_key, created_at_utc, required) VALUES (gen_random_uuid(), 'billing', now(), true)",
+            "INSERT INTO notifications.notification_templates (template_uid, category_key, channel, created_at_utc, updated_at_utc) VALUES (gen_random_uuid(), 'billing', 'email', now(), now())",
+            "INSERT INTO notifications.notification_preferences (preferences_uid, updated_at_utc, user_uid) VALUES (gen_random_uuid(), now(), 'ada')",
+            "INSERT INTO features.experiment_assignments (assignment_uid, assigned_at_utc, experiment_uid, user_uid, variant_key) VALUES (gen_random_uuid(), now(), '00000000-0000-7000-8000-000000000001', 'ada', 'a')",
+            "INSERT INTO webhooks.webhook_configs (webhook_config_uid, created_at_utc, enabled, endpoint_url, key, tenant_uid) VALUES (gen_random_uuid(), now(), true, 'https://example.com/hook', 'orders', '00000000-0000-7000-8000-000000000001')",
+        })
+        {
+            new Npgsql.NpgsqlCommand(insert, connection).ExecuteNonQuery();
+            Assert.Throws<Npgsql.PostgresException>(() => new Npgsql.NpgsqlCommand(insert, connection).ExecuteNonQuery());
+        }
+    }
+
+    [Fact]
     public void UpgradeKeepsStoredFileNamesAndRollbackReachesAnEmptyDatabase()
     {
         var database = new TestDatabase();

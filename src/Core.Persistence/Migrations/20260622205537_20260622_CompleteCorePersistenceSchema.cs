@@ -873,7 +873,7 @@ public partial class _20260622_CompleteCorePersistenceSchema : Migration
             CREATE INDEX "IX_billing_processed_webhook_events_provider_processed_at_utc" ON platform.billing_processed_webhook_events (provider, processed_at_utc);
             CREATE INDEX "IX_billing_subscription_states_product_area_updated_at_utc" ON platform.billing_subscription_states (product_area, updated_at_utc);
             CREATE UNIQUE INDEX "IX_billing_subscription_states_tenant_uid" ON platform.billing_subscription_states (tenant_uid);
-            CREATE UNIQUE INDEX "IX_canonical_terms_product_area_canonical_key" ON terminology.canonical_terms (product_area, canonical_key);
+            CREATE UNIQUE INDEX "IX_canonical_terms_product_area_canonical_key" ON terminology.canonical_terms (product_area, canonical_key) NULLS NOT DISTINCT;
             CREATE UNIQUE INDEX "IX_client_version_pins_client_id" ON versioning.client_version_pins (client_id);
             CREATE INDEX "IX_configuration_entries_scope_type_tenant_uid_key" ON config.configuration_entries (scope_type, tenant_uid, key);
             CREATE UNIQUE INDEX "IX_consumer_identity_links_tenant_uid_legacy_consumer_id" ON identity.consumer_identity_links (tenant_uid, legacy_consumer_id);
@@ -888,7 +888,7 @@ public partial class _20260622_CompleteCorePersistenceSchema : Migration
             CREATE INDEX "IX_events_tenant_uid" ON identity.events (tenant_uid);
             CREATE INDEX "IX_events_user_uid" ON identity.events (user_uid);
             CREATE INDEX "IX_experiment_assignments_experiment_uid" ON features.experiment_assignments (experiment_uid);
-            CREATE UNIQUE INDEX "IX_experiment_assignments_experiment_uid_tenant_uid_product_ar~" ON features.experiment_assignments (experiment_uid, tenant_uid, product_area, user_uid);
+            CREATE UNIQUE INDEX "IX_experiment_assignments_experiment_uid_tenant_uid_product_ar~" ON features.experiment_assignments (experiment_uid, tenant_uid, product_area, user_uid) NULLS NOT DISTINCT;
             CREATE UNIQUE INDEX "IX_experiments_key" ON features.experiments (key);
             CREATE INDEX "IX_experiments_product_area_status" ON features.experiments (product_area, status);
             CREATE INDEX "IX_external_password_reset_tokens_tenant_uid_expires_at_utc_us~" ON identity.external_password_reset_tokens (tenant_uid, expires_at_utc, used_at_utc);
@@ -926,18 +926,18 @@ public partial class _20260622_CompleteCorePersistenceSchema : Migration
             CREATE INDEX "IX_legacy_user_links_tenant_uid_legacy_email_address" ON identity.legacy_user_links (tenant_uid, legacy_email_address);
             CREATE INDEX "IX_legacy_user_links_tenant_uid_principal_uid" ON identity.legacy_user_links (tenant_uid, principal_uid);
             CREATE UNIQUE INDEX "IX_legacy_user_links_tenant_uid_source_product_area_legacy_use~" ON identity.legacy_user_links (tenant_uid, source_product_area, legacy_user_kind, legacy_user_id);
-            CREATE UNIQUE INDEX "IX_localization_resources_product_area_key_language_code" ON localization.localization_resources (product_area, key, language_code);
-            CREATE UNIQUE INDEX "IX_message_templates_tenant_uid_product_area_key" ON messaging.message_templates (tenant_uid, product_area, key);
+            CREATE UNIQUE INDEX "IX_localization_resources_product_area_key_language_code" ON localization.localization_resources (product_area, key, language_code) NULLS NOT DISTINCT;
+            CREATE UNIQUE INDEX "IX_message_templates_tenant_uid_product_area_key" ON messaging.message_templates (tenant_uid, product_area, key) NULLS NOT DISTINCT;
             CREATE INDEX "IX_messages_channel" ON messaging.messages (channel);
             CREATE INDEX "IX_messages_tenant_uid_product_area_created_at_utc" ON messaging.messages (tenant_uid, product_area, created_at_utc);
-            CREATE UNIQUE INDEX "IX_notification_categories_product_area_category_key" ON notifications.notification_categories (product_area, category_key);
+            CREATE UNIQUE INDEX "IX_notification_categories_product_area_category_key" ON notifications.notification_categories (product_area, category_key) NULLS NOT DISTINCT;
             CREATE INDEX "IX_notification_deliveries_channel_status" ON notifications.notification_deliveries (channel, status);
             CREATE INDEX "IX_notification_deliveries_notification_uid" ON notifications.notification_deliveries (notification_uid);
             CREATE INDEX "IX_notification_outbox_status_execute_at_utc" ON platform.notification_outbox (status, execute_at_utc);
             CREATE INDEX "IX_notification_outbox_tenant_uid_created_at_utc" ON platform.notification_outbox (tenant_uid, created_at_utc);
-            CREATE UNIQUE INDEX "IX_notification_preferences_user_uid_tenant_uid_product_area" ON notifications.notification_preferences (user_uid, tenant_uid, product_area);
+            CREATE UNIQUE INDEX "IX_notification_preferences_user_uid_tenant_uid_product_area" ON notifications.notification_preferences (user_uid, tenant_uid, product_area) NULLS NOT DISTINCT;
             CREATE INDEX "IX_notification_schedules_status_execute_at_utc" ON notifications.notification_schedules (status, execute_at_utc);
-            CREATE UNIQUE INDEX "IX_notification_templates_tenant_uid_product_area_category_key~" ON notifications.notification_templates (tenant_uid, product_area, category_key, channel);
+            CREATE UNIQUE INDEX "IX_notification_templates_tenant_uid_product_area_category_key~" ON notifications.notification_templates (tenant_uid, product_area, category_key, channel) NULLS NOT DISTINCT;
             CREATE INDEX "IX_notifications_category_key_created_at_utc" ON notifications.notifications (category_key, created_at_utc);
             CREATE INDEX "IX_notifications_tenant_uid_product_area_user_uid" ON notifications.notifications (tenant_uid, product_area, user_uid);
             CREATE INDEX "IX_outbox_records_channel_operation_type" ON outbox.outbox_records (channel, operation_type);
@@ -947,7 +947,7 @@ public partial class _20260622_CompleteCorePersistenceSchema : Migration
             CREATE INDEX "IX_push_registrations_tenant_uid_user_uid" ON notifications.push_registrations (tenant_uid, user_uid);
             CREATE INDEX "IX_recurring_jobs_is_enabled_last_run_at_utc" ON jobs.recurring_jobs (is_enabled, last_run_at_utc);
             CREATE INDEX "IX_recurring_jobs_tenant_uid_product_area" ON jobs.recurring_jobs (tenant_uid, product_area);
-            CREATE UNIQUE INDEX "IX_report_definitions_product_area_key" ON reporting.report_definitions (product_area, key);
+            CREATE UNIQUE INDEX "IX_report_definitions_product_area_key" ON reporting.report_definitions (product_area, key) NULLS NOT DISTINCT;
             CREATE INDEX "IX_report_instances_created_at_utc" ON reporting.report_instances (created_at_utc);
             CREATE INDEX "IX_report_instances_tenant_uid_product_area_report_uid" ON reporting.report_instances (tenant_uid, product_area, report_uid);
             CREATE UNIQUE INDEX "IX_roles_role_code" ON auth.roles (role_code);
@@ -956,13 +956,13 @@ public partial class _20260622_CompleteCorePersistenceSchema : Migration
             CREATE INDEX "IX_sessions_expires_at_utc" ON identity.sessions (expires_at_utc);
             CREATE INDEX "IX_sessions_tenant_uid" ON identity.sessions (tenant_uid);
             CREATE INDEX "IX_sessions_user_uid" ON identity.sessions (user_uid);
-            CREATE UNIQUE INDEX "IX_tenant_localization_overrides_tenant_uid_product_area_key_l~" ON localization.tenant_localization_overrides (tenant_uid, product_area, key, language_code);
-            CREATE UNIQUE INDEX "IX_tenant_terminology_tenant_uid_product_area_canonical_key" ON terminology.tenant_terminology (tenant_uid, product_area, canonical_key);
-            CREATE UNIQUE INDEX "IX_tenant_version_pins_tenant_uid_product_area" ON versioning.tenant_version_pins (tenant_uid, product_area);
+            CREATE UNIQUE INDEX "IX_tenant_localization_overrides_tenant_uid_product_area_key_l~" ON localization.tenant_localization_overrides (tenant_uid, product_area, key, language_code) NULLS NOT DISTINCT;
+            CREATE UNIQUE INDEX "IX_tenant_terminology_tenant_uid_product_area_canonical_key" ON terminology.tenant_terminology (tenant_uid, product_area, canonical_key) NULLS NOT DISTINCT;
+            CREATE UNIQUE INDEX "IX_tenant_version_pins_tenant_uid_product_area" ON versioning.tenant_version_pins (tenant_uid, product_area) NULLS NOT DISTINCT;
             CREATE INDEX "IX_user_auth_providers_provider_name_provider_user_id" ON identity.user_auth_providers (provider_name, provider_user_id);
             CREATE UNIQUE INDEX "IX_user_auth_providers_user_uid_provider_name" ON identity.user_auth_providers (user_uid, provider_name);
             CREATE INDEX "IX_webhook_configs_enabled" ON webhooks.webhook_configs (enabled);
-            CREATE UNIQUE INDEX "IX_webhook_configs_tenant_uid_product_area_key" ON webhooks.webhook_configs (tenant_uid, product_area, key);
+            CREATE UNIQUE INDEX "IX_webhook_configs_tenant_uid_product_area_key" ON webhooks.webhook_configs (tenant_uid, product_area, key) NULLS NOT DISTINCT;
             """);
     }
 
